@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+
+namespace TelreRo.Common.Forms
+{
+    /// <summary>
+    /// A static helper for an OK dialog with the information icon.
+    /// </summary>
+    public sealed class MessageBoxInformation 
+	{
+		MessageBoxInformation() { }
+
+        public static DialogResult Show(string message, string caption)
+        {
+            return MessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+	}
+}

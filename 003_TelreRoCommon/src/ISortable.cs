@@ -1,0 +1,11 @@
+using System;
+
+namespace TelreRo.Common {
+    public interface ISortable {
+        string SortColumn { get; set; }
+        GenericComparer.SortOrder SortingOrder { get; set; }
+        Type SortObjectType { get; set; }
+
+        void Sort();
+    }
+}

@@ -1,0 +1,8 @@
+namespace TelreRo.Common {
+	public enum LicenseType {
+		Demo,
+		Full,
+		Uninitialized,
+		Invalid
+	}
+}
