@@ -1,9 +1,10 @@
 using System;
 using System.IO;
-using FirebirdSql.Data.Firebird;
-using FirebirdSql.Data.Firebird.Isql;
-using FirebirdSql.Data.Firebird.Services;
+using FirebirdSql.Data.FirebirdClient;
+using FirebirdSql.Data.Isql;
+using FirebirdSql.Data.Services;
 using System.Globalization;
+using TelreRo.Common.DAL;
 
 namespace TelreRo.HomeManager.DAL
 {
@@ -57,7 +58,7 @@ namespace TelreRo.HomeManager.DAL
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
             // ServerType 1 selects the embedded server, so the path is a local file, not a server
             // alias.
-            cs.ServerType = 1;
+            cs.ServerType = FbServerType.Embedded;
             cs.Database = DatabasePath;
             cs.UserID = "SYSDBA";
             cs.Password = "masterkey";
@@ -90,7 +91,7 @@ namespace TelreRo.HomeManager.DAL
 			}
 
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-            cs.ServerType = 1;
+            cs.ServerType = FbServerType.Embedded;
             // The path is upper-cased with the invariant culture so the result does not depend on
             // the user's locale.
             cs.Database = DatabasePath.ToUpper(System.Globalization.CultureInfo.InvariantCulture);
@@ -120,15 +121,15 @@ namespace TelreRo.HomeManager.DAL
                 FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
                 // Embedded mode puts the file path in Database. Server mode treats the stored path
                 // as the host and uses the alias HomeManager.
-                if (HomeManagerDataAccessBase.dbType == DatabaseType.FirebirdEmbedded)
+                if (TelreRoDatabase.dbType == DatabaseType.FirebirdEmbedded)
                 {
-                    cs.ServerType = 1;
-                    cs.Database = HomeManagerDataAccessBase.DatabasePath;
+                    cs.ServerType = FbServerType.Embedded;
+                    cs.Database = TelreRoDatabase.DatabasePath;
                 }
                 else
                 {
-                    cs.ServerType = 0;
-                    cs.DataSource = HomeManagerDataAccessBase.DatabasePath;
+                    cs.ServerType = FbServerType.Default;
+                    cs.DataSource = TelreRoDatabase.DatabasePath;
                     cs.Database = "HomeManager";
                 }
 
@@ -140,7 +141,7 @@ namespace TelreRo.HomeManager.DAL
 				_backup.BackupFiles.Add(new FbBackupFile(toFileName, 2048));
 				_backup.Verbose = true;
 				_backup.Options = FbBackupFlags.IgnoreLimbo;
-                _backup.ServiceOutput += new FirebirdSql.Data.Firebird.Services.ServiceOutputEventHandler(_backup_ServiceOutput);
+                _backup.ServiceOutput += new EventHandler<FirebirdSql.Data.Services.ServiceOutputEventArgs>(_backup_ServiceOutput);
 				_backup.Execute();		
 			}
 			catch
@@ -163,22 +164,22 @@ namespace TelreRo.HomeManager.DAL
 		/// <param name="fromFileName">The archive file</param>
 		public bool Restore(string fromFileName)
 		{
-            string orgPath = HomeManagerDataAccessBase.DatabasePath;
-            string newPath = HomeManagerDataAccessBase.DatabasePath + "_Restored";
+            string orgPath = TelreRoDatabase.DatabasePath;
+            string newPath = TelreRoDatabase.DatabasePath + "_Restored";
 
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-            if (HomeManagerDataAccessBase.dbType == DatabaseType.FirebirdEmbedded)
+            if (TelreRoDatabase.dbType == DatabaseType.FirebirdEmbedded)
             {
                 // The restore is written to a side file so the live database stays intact until
                 // the restore succeeds.
-                HomeManagerDataAccessBase.DatabasePath = newPath;
-                cs.ServerType = 1;
-                cs.Database = HomeManagerDataAccessBase.DatabasePath;
+                TelreRoDatabase.DatabasePath = newPath;
+                cs.ServerType = FbServerType.Embedded;
+                cs.Database = TelreRoDatabase.DatabasePath;
             }
             else
             {
-                cs.ServerType = 0;
-                cs.DataSource = HomeManagerDataAccessBase.DatabasePath;
+                cs.ServerType = FbServerType.Default;
+                cs.DataSource = TelreRoDatabase.DatabasePath;
                 cs.Database = "HomeManager";
             }
 
@@ -193,7 +194,7 @@ namespace TelreRo.HomeManager.DAL
 			res.Verbose = true;
 			res.PageSize = 4096;
 			res.Options = FbRestoreFlags.Create | FbRestoreFlags.Replace;
-            res.ServiceOutput += new FirebirdSql.Data.Firebird.Services.ServiceOutputEventHandler(_backup_ServiceOutput);
+            res.ServiceOutput += new EventHandler<FirebirdSql.Data.Services.ServiceOutputEventArgs>(_backup_ServiceOutput);
 
             try
 			{
@@ -221,12 +222,12 @@ namespace TelreRo.HomeManager.DAL
                 System.Windows.Forms.Application.DoEvents();
                 // The shared path is reset even on failure, because the embedded branch
                 // temporarily pointed it at the side file.
-                HomeManagerDataAccessBase.DatabasePath = orgPath;
+                TelreRoDatabase.DatabasePath = orgPath;
             }
             return true;
         }
 
-        void _backup_ServiceOutput(object sender, FirebirdSql.Data.Firebird.Services.ServiceOutputEventArgs e)
+        void _backup_ServiceOutput(object sender, FirebirdSql.Data.Services.ServiceOutputEventArgs e)
         {
             System.Console.WriteLine(e.Message);
         }
@@ -253,21 +254,22 @@ namespace TelreRo.HomeManager.DAL
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = cn;
 
-			FbScript script = new FbScript(dbScriptPath);
+			FbScript script = FbScript.LoadFromFile(dbScriptPath);
 			script.Parse();
 
 			try
 			{
 				// Statements run one at a time in script order. A failing statement stops the
 				// rest, and earlier ones stay applied.
-				foreach (string cmdText in script.Results)
+				foreach (FbStatement cmdText in script.Results)
 				{
-					cmd.CommandText = cmdText;
+					cmd.CommandText = cmdText.Text;
 					cmd.ExecuteNonQuery();
 				}
 			}
 			finally
 			{
+				cmd.Dispose();
 				cn.Close();
 				FbConnection.ClearAllPools();
 			}
@@ -289,7 +291,7 @@ namespace TelreRo.HomeManager.DAL
 
 			FbConnection cn = new FbConnection("Database=" + DatabasePath + ";ServerType=1;User=SYSDBA;Password=masterkey");
 			cn.Open();
-			FbScript script = new FbScript(dbScript);
+			FbScript script = new FbScript(dbScript.ReadToEnd());
 			script.Parse();
 
 			FbCommand cmd = new FbCommand();
@@ -297,14 +299,15 @@ namespace TelreRo.HomeManager.DAL
 
 			try
 			{
-				foreach (string cmdText in script.Results)
+				foreach (FbStatement cmdText in script.Results)
 				{
-					cmd.CommandText = cmdText;
+					cmd.CommandText = cmdText.Text;
 					cmd.ExecuteNonQuery();
 				}
 			}
 			finally
 			{
+				cmd.Dispose();
 				cn.Close();
 				FbConnection.ClearAllPools();
 			}

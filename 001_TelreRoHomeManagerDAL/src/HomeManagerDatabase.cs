@@ -3,9 +3,9 @@ using System.IO;
 using System.Data;
 using System.Configuration;
 
-using FirebirdSql.Data.Firebird;
-using FirebirdSql.Data.Firebird.Isql;
-using FirebirdSql.Data.Firebird.Services;
+using FirebirdSql.Data.FirebirdClient;
+using FirebirdSql.Data.Isql;
+using FirebirdSql.Data.Services;
 
 using System.Text;
 using System.Globalization;
@@ -13,6 +13,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Diagnostics;
+using TelreRo.Common.DAL;
 
 
 namespace TelreRo.HomeManager.DAL
@@ -65,16 +66,16 @@ namespace TelreRo.HomeManager.DAL
                 string server = string.Empty;
                 string dbPath = string.Empty;
 
-                switch (HomeManagerDataAccessBase.dbType)
+                switch (TelreRoDatabase.dbType)
                 {
                     case DatabaseType.FirebirdServer:
                         dbType = 0;
                         dbPath = "HomeManager";
-                        server = HomeManagerDataAccessBase.DatabasePath;
+                        server = TelreRoDatabase.DatabasePath;
                         break;
                     case DatabaseType.FirebirdEmbedded:
                         dbType = 1;
-                        dbPath = HomeManagerDataAccessBase.DatabasePath;
+                        dbPath = TelreRoDatabase.DatabasePath;
                         server = "localhost";
                         break;
                 }
@@ -101,18 +102,21 @@ namespace TelreRo.HomeManager.DAL
                             using (TextReader tr = GetContentsAsStreamReaderFromEmbeddedResource(ConfigurationManager.AppSettings[setting]))
                             {
 
-                                FbScript script = new FbScript(tr);
+                                FbScript script = new FbScript(tr.ReadToEnd());
                                 script.Parse();
 
-                                foreach (string cmdText in script.Results)
+                                foreach (FbStatement cmdText in script.Results)
                                 {
-                                    cmd.CommandText = cmdText;
+                                    cmd.CommandText = cmdText.Text;
                                     cmd.ExecuteNonQuery();
                                 }
                             }
                         }
                     }
                 }
+                // A command left to the finalizer frees its statement on another thread and
+                // stalls the embedded engine when the pools are cleared.
+                cmd.Dispose();
             }
             catch (Exception ex)
             {
@@ -229,16 +233,16 @@ namespace TelreRo.HomeManager.DAL
 			
 			try
 			{
-				switch ( HomeManagerDataAccessBase.dbType)
+				switch ( TelreRoDatabase.dbType)
 				{
 					case DatabaseType.FirebirdServer :
-						db = DynamicDatabaseFactory.CreateDatabase(HomeManagerDataAccessBase.DatabasePath,
+						db = DynamicDatabaseFactory.CreateDatabase(TelreRoDatabase.DatabasePath,
 							"HomeManager", "SYSDBA", "masterkey", DBProviderType.Firebird);
 						break;
 					default :
 						// Embedded mode passes extra dialect and server-type values to the
 						// factory, unlike the server branch.
-						db = DynamicDatabaseFactory.CreateDatabase(HomeManagerDataAccessBase.DatabasePath,
+						db = DynamicDatabaseFactory.CreateDatabase(TelreRoDatabase.DatabasePath,
 							"3", "SYSDBA", "masterkey", "1", DBProviderType.Firebird);
 						break ;
 				}

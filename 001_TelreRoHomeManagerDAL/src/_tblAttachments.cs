@@ -6,7 +6,7 @@ using System.Data.OleDb;
 using System.Data.Common;
 using System.Collections;
 using System.Collections.Specialized;
-using FirebirdSql.Data.Firebird;
+using FirebirdSql.Data.FirebirdClient;
 
 namespace TelreRo.HomeManager.DAL
 {
@@ -295,29 +295,29 @@ namespace TelreRo.HomeManager.DAL
 		protected class Parameters
 		{
 		
-			public static FirebirdSql.Data.Firebird.FbParameter AttachmentID
+			public static FirebirdSql.Data.FirebirdClient.FbParameter AttachmentID
 			{
 				get
 				{
-					return new FirebirdSql.Data.Firebird.FbParameter("@AttachmentID", FirebirdSql.Data.Firebird.FbDbType.Integer, 0);
+					return new FirebirdSql.Data.FirebirdClient.FbParameter("@AttachmentID", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 0);
 				}
 			}
 			
-			public static FirebirdSql.Data.Firebird.FbParameter Asset_ID
+			public static FirebirdSql.Data.FirebirdClient.FbParameter Asset_ID
 			{
 				get
 				{
-					return new FirebirdSql.Data.Firebird.FbParameter("@Asset_ID", FirebirdSql.Data.Firebird.FbDbType.Integer, 0);
+					return new FirebirdSql.Data.FirebirdClient.FbParameter("@Asset_ID", FirebirdSql.Data.FirebirdClient.FbDbType.Integer, 0);
 				}
 			}
 			
-			public static FirebirdSql.Data.Firebird.FbParameter FilePath
+			public static FirebirdSql.Data.FirebirdClient.FbParameter FilePath
 			{
 				get
 				{
 					// FilePath is bound as Char with size 50. A longer path would not fit this
 					// parameter.
-					return new FirebirdSql.Data.Firebird.FbParameter("@FilePath", FirebirdSql.Data.Firebird.FbDbType.Char, 50);
+					return new FirebirdSql.Data.FirebirdClient.FbParameter("@FilePath", FirebirdSql.Data.FirebirdClient.FbDbType.Char, 50);
 				}
 			}
 			

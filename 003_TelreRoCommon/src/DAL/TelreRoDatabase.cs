@@ -14,9 +14,9 @@ using System.Windows.Forms;
 using TelreRo.Common;
 using System.Configuration;
 
-using FirebirdSql.Data.Firebird;
-using FirebirdSql.Data.Firebird.Services;
-using FirebirdSql.Data.Firebird.Isql;
+using FirebirdSql.Data.FirebirdClient;
+using FirebirdSql.Data.Services;
+using FirebirdSql.Data.Isql;
 
 
 using Microsoft.Practices.EnterpriseLibrary.Data;
@@ -353,14 +353,14 @@ namespace TelreRo.Common.DAL {
                     CheckingBackupFile(null, null);
 
                 currentGbakProcess = "Testing the restore process to a temporary location before final restore operation.";
-                bool restoreSucceeded = executeGbak("-c -r -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + tempFileName + "\"", false, true);
+                bool restoreSucceeded = executeGbak("-rep -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + tempFileName + "\"", false, true);
                 if (restoreSucceeded == true)
                 {
                     if (RestoreStarted != null)
                         RestoreStarted(null, null);
 
                     currentGbakProcess = "Starting final restore operation.";
-                    executeGbak("-c -r -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + machineName + ":" + databaseName + "\"", true, true);
+                    executeGbak("-rep -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + machineName + ":" + databaseName + "\"", true, true);
                 }
                 else
                     TelreRo.Common.Forms.MessageBoxWarning.Show("Restore failed during operation: " + currentGbakProcess + Environment.NewLine + lastGbakError, "Unable to restore");
@@ -398,14 +398,14 @@ namespace TelreRo.Common.DAL {
                     CheckingBackupFile(null, null);
 
                 currentGbakProcess = "Testing the restore process to a temporary location before final restore operation.";
-                bool restoreSucceeded = executeGbak("-c -r -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + tempFileName + "\"", false, true);
+                bool restoreSucceeded = executeGbak("-rep -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + tempFileName + "\"", false, true);
                 if (restoreSucceeded == true)
                 {
                     if (RestoreStarted != null)
                         RestoreStarted(null, null);
 
                     currentGbakProcess = "Starting final restore operation.";
-                    executeGbak("-c -r -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + toFileName + "\"", true, true);
+                    executeGbak("-rep -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + toFileName + "\"", true, true);
                 }
                 else
                     TelreRo.Common.Forms.MessageBoxWarning.Show("Restore failed during operation: " + currentGbakProcess + Environment.NewLine + lastGbakError, "Unable to restore");
@@ -532,7 +532,7 @@ namespace TelreRo.Common.DAL {
                 backupSvc.BackupFiles.Add(new FbBackupFile(toFileName, 2048));
                 backupSvc.Verbose = true;
                 backupSvc.Options = FbBackupFlags.IgnoreLimbo;
-                backupSvc.ServiceOutput += new ServiceOutputEventHandler(ServiceOutput);
+                backupSvc.ServiceOutput += new EventHandler<ServiceOutputEventArgs>(ServiceOutput);
                 backupSvc.Execute();
             }
             catch
@@ -572,7 +572,7 @@ namespace TelreRo.Common.DAL {
             restoreSvc.Verbose = true;
             restoreSvc.PageSize = 4096;
             restoreSvc.Options = FbRestoreFlags.Replace | FbRestoreFlags.Create;
-            restoreSvc.ServiceOutput += new ServiceOutputEventHandler(ServiceOutput);
+            restoreSvc.ServiceOutput += new EventHandler<ServiceOutputEventArgs>(ServiceOutput);
             try
             {
                 FbConnection.ClearAllPools();
@@ -626,25 +626,26 @@ namespace TelreRo.Common.DAL {
 				throw new System.IO.FileNotFoundException("The database alter script file does not exist.");
 			}
 
-            FirebirdSql.Data.Firebird.FbConnection.ClearAllPools();
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             FbConnection conn = new FbConnection(TelreRoDatabase.ConnectionString);
 			conn.Open();
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = conn;
-			FbScript script = new FbScript(dbScriptPath);
+			FbScript script = FbScript.LoadFromFile(dbScriptPath);
 			script.Parse();
 			try 
 			{
 				ScriptCount = script.Results.Count;
-				foreach(string t in script.Results) 
+				foreach(FbStatement t in script.Results) 
 				{ 
-					cmd.CommandText = t;
+					cmd.CommandText = t.Text;
 					cmd.ExecuteNonQuery();
 					ScriptCount--;
 				} 
 			} 
 			finally
 			{
+				cmd.Dispose();
 				conn.Close();
                 FbConnection.ClearAllPools();
             }
@@ -657,18 +658,18 @@ namespace TelreRo.Common.DAL {
 				throw new System.IO.FileNotFoundException("The database alter script does not exist.");
 			}
             
-            FirebirdSql.Data.Firebird.FbConnection.ClearAllPools();
+            FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             FbConnection conn = new FbConnection(TelreRoDatabase.ConnectionString);
 			conn.Open();
-			FbScript script = new FbScript(dbScript);
+			FbScript script = new FbScript(dbScript.ReadToEnd());
 			script.Parse();
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = conn;
 			try { 
 				ScriptCount = script.Results.Count;
-				foreach(string t in script.Results) 
+				foreach(FbStatement t in script.Results) 
 				{ 
-					cmd.CommandText = t;
+					cmd.CommandText = t.Text;
 					cmd.ExecuteNonQuery();
 					ScriptCount--;
 				} 
@@ -678,8 +679,9 @@ namespace TelreRo.Common.DAL {
 			}
 			finally
 			{
+				cmd.Dispose();
 				conn.Close();
-                FirebirdSql.Data.Firebird.FbConnection.ClearAllPools();
+                FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             }
 		}
 

@@ -1,0 +1,35 @@
+#!/usr/bin/env bash
+# Installs what is missing (Mono, Xvfb, Firebird 3), sets Firebird up and starts it and Xvfb.
+# Safe to run again: each step checks first.
+set -euo pipefail
+need=""
+for p in mono-complete xvfb firebird3.0-server firebird3.0-utils; do
+  dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
+done
+if [ -n "$need" ]; then
+  apt-get update
+  DEBIAN_FRONTEND=noninteractive apt-get install -y $need
+fi
+
+# Embedded Firebird: the provider loads a library called fbembed.
+ln -sf "$(ls /usr/lib/*/libfbclient.so.2 | head -1)" /usr/lib/libfbembed.so
+
+# The server-mode code names its database by the alias HomeManager.
+data=/var/lib/firebird/3.0/data
+grep -q '^HomeManager' /etc/firebird/3.0/databases.conf ||
+  echo "HomeManager = $data/HOMEMANAGER.FDB" >> /etc/firebird/3.0/databases.conf
+
+# The server on 127.0.0.1:3050, with the code's SYSDBA password, set while it is stopped.
+if ! (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null; then
+  echo "create or alter user SYSDBA password 'masterkey';" |
+    isql-fb -user SYSDBA /var/lib/firebird/3.0/system/security3.fdb
+  /usr/sbin/fbguard -daemon -forever
+  for i in $(seq 1 30); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 1; done
+fi
+
+# Windows need a display.
+export DISPLAY=${DISPLAY:-:99}
+if ! xdpyinfo -display "$DISPLAY" >/dev/null 2>&1 && ! pgrep -f "Xvfb $DISPLAY" >/dev/null; then
+  Xvfb "$DISPLAY" -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  sleep 2
+fi
