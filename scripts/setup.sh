@@ -14,10 +14,19 @@ fi
 # Embedded Firebird: the provider loads a library called fbembed.
 ln -sf "$(ls /usr/lib/*/libfbclient.so.2 | head -1)" /usr/lib/libfbembed.so
 
+# The in-process engine stalls under Mono when connections are cleared, so the programs run with
+# FIREBIRD pointing at this client configuration: local database files are opened through the
+# local server (the Loopback provider) instead. See env.sh.
+client=/etc/firebird/3.0/client
+mkdir -p "$client"
+for f in /usr/lib/*/firebird/3.0/* /etc/firebird/3.0/*; do
+  case "$(basename "$f")" in firebird.conf|client) ;; *) ln -sfn "$f" "$client/$(basename "$f")" ;; esac
+done
+echo "Providers = Remote, Loopback" > "$client/firebird.conf"
+
 # The server-mode code names its database by the alias HomeManager.
-data=/var/lib/firebird/3.0/data
-grep -q '^HomeManager' /etc/firebird/3.0/databases.conf ||
-  echo "HomeManager = $data/HOMEMANAGER.FDB" >> /etc/firebird/3.0/databases.conf
+sed -i "/^HomeManager *=/d" /etc/firebird/3.0/databases.conf
+echo "HomeManager = /HOMEMANAGER/SERVER.FDB" >> /etc/firebird/3.0/databases.conf
 
 # The server on 127.0.0.1:3050, with the code's SYSDBA password, set while it is stopped.
 if ! (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null; then

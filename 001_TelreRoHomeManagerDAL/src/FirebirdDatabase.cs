@@ -204,13 +204,17 @@ namespace TelreRo.HomeManager.DAL
 				res.Execute();
                 FbConnection.ClearAllPools();
 
-                // The current file is kept as the path with "old" appended, and any earlier copy
-                // is removed first because File.Move will not overwrite.
-                if (File.Exists(orgPath + "old"))
-                    File.Delete(orgPath + "old");
+                // An embedded restore keeps the current file as the path with "old" appended, and
+                // any earlier copy is removed first because File.Move will not overwrite. A server
+                // restore replaced the database in place.
+                if (TelreRoDatabase.dbType == DatabaseType.FirebirdEmbedded)
+                {
+                    if (File.Exists(orgPath + "old"))
+                        File.Delete(orgPath + "old");
 
-                File.Move(orgPath, orgPath + "old");//remove old file
-                File.Move(newPath, orgPath);//name the new backup file to the original name so we can move on
+                    File.Move(orgPath, orgPath + "old");//remove old file
+                    File.Move(newPath, orgPath);//name the new backup file to the original name so we can move on
+                }
 			}
             catch (Exception ex)
 			{

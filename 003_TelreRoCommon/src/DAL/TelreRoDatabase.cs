@@ -336,6 +336,7 @@ namespace TelreRo.Common.DAL {
             if (false == new FileInfo(fromFileName).Directory.Exists)
                 throw new DirectoryNotFoundException();
 
+            bool restored = false;
             try
             {
                 TakeDatabaseOffline();
@@ -360,7 +361,7 @@ namespace TelreRo.Common.DAL {
                         RestoreStarted(null, null);
 
                     currentGbakProcess = "Starting final restore operation.";
-                    executeGbak("-rep -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + machineName + ":" + databaseName + "\"", true, true);
+                    restored = executeGbak("-rep -v -user SYSDBA -password masterkey \"" + fromFileName + "\" \"" + machineName + ":" + databaseName + "\"", true, true);
                 }
                 else
                     TelreRo.Common.Forms.MessageBoxWarning.Show("Restore failed during operation: " + currentGbakProcess + Environment.NewLine + lastGbakError, "Unable to restore");
@@ -368,7 +369,9 @@ namespace TelreRo.Common.DAL {
             finally
             {
                 currentGbakProcess = String.Empty;
-                BringDatabaseOnline();
+                // A restored database is online already, and gfix refuses to bring it online again.
+                if (!restored)
+                    BringDatabaseOnline();
             }
         }
 

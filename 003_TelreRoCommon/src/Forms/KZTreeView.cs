@@ -124,8 +124,8 @@ namespace TelreRo.Common.Forms
                 DroppedNode.ForeColor = OriginalNode.ForeColor;
             }
 
-            // Only the first data format is checked. Grid drops pass the dropped object as sender
-            // and null args.
+            // Grid drops are told by the first data format and pass the dropped object as sender
+            // and null args; a node drop is told by the TreeNode format wherever the platform lists it.
             if (e.Data.GetFormats()[0] == "System.Windows.Forms.DataGridViewSelectedRowCollection" && DataGridViewSelectedRowCollectionDropped != null)
             {
                 DataGridViewSelectedRowCollectionDropped((DataGridViewSelectedRowCollection)e.Data.GetData("System.Windows.Forms.DataGridViewSelectedRowCollection"), null);
@@ -136,7 +136,7 @@ namespace TelreRo.Common.Forms
             }
             // Handlers run before the move, so they see the node under its old parent. The move
             // happens only if a handler is attached.
-            if (e.Data.GetFormats().Length > 1 && e.Data.GetFormats()[1] == "System.Windows.Forms.TreeNode" && DroppedNode != null && TreeViewNodeDropped != null)
+            if (e.Data.GetDataPresent("System.Windows.Forms.TreeNode") && DroppedNode != null && TreeViewNodeDropped != null)
             {
                 TreeViewNodeDropped(sender, null);
                 MoveNode(DraggingNode, DroppedNode);

@@ -67,10 +67,9 @@ namespace TelreRo.Common.Forms
                     TelreRo.Common.DAL.FirebirdDatabase.RestoreViaGbak(textBoxBackupFile.Text, TelreRo.Common.DAL.TelreRoDatabase.DatabasePath);
                 else
                 {
-                    //Make the database offline
-                    TelreRo.Common.DAL.FirebirdDatabase.TakeDatabaseOffline();
-
-                    //Restore via gbak, passing the backup file name, database file path, and what the temp directory to use
+                    //Restore via gbak, which takes the database offline and back online itself
+                    //(gfix refuses to shut down a database that is already offline), passing the
+                    //backup file name, database file path, and what the temp directory to use
                     TelreRo.Common.DAL.FirebirdDatabase.RestoreViaGbak(textBoxBackupFile.Text, TelreRo.Common.DAL.TelreRoDatabase.DatabasePath, TelreRo.Common.DAL.TelreRoDatabase.DatabaseName, tempdirectory);
                 }
             } // End try
@@ -107,9 +106,6 @@ namespace TelreRo.Common.Forms
             finally
             {
                 Cursor.Current = Cursors.Default;
-
-                //Take the database back online
-                TelreRo.Common.DAL.FirebirdDatabase.BringDatabaseOnline();            
 
                 // Exits unconditionally so the application never keeps using connections from
                 // before the restore. The user has to restart to reconnect.
