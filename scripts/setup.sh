@@ -28,13 +28,15 @@ echo "Providers = Remote, Loopback" > "$client/firebird.conf"
 sed -i "/^HomeManager *=/d" /etc/firebird/3.0/databases.conf
 echo "HomeManager = /HOMEMANAGER/SERVER.FDB" >> /etc/firebird/3.0/databases.conf
 
-# The server on 127.0.0.1:3050, with the code's SYSDBA password, set while it is stopped.
-if ! (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null; then
-  echo "create or alter user SYSDBA password 'masterkey';" |
-    isql-fb -user SYSDBA /var/lib/firebird/3.0/system/security3.fdb
-  /usr/sbin/fbguard -daemon -forever
-  for i in $(seq 1 30); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 1; done
-fi
+# The server on 127.0.0.1:3050, with the code's SYSDBA password, set while it is stopped (a server
+# that the package started is stopped first).
+pkill -x fbguard 2>/dev/null || true
+pkill -x firebird 2>/dev/null || true
+for i in $(seq 1 20); do pgrep -x firebird >/dev/null || break; sleep 0.5; done
+echo "create or alter user SYSDBA password 'masterkey';" |
+  isql-fb -user SYSDBA /var/lib/firebird/3.0/system/security3.fdb
+/usr/sbin/fbguard -daemon -forever
+for i in $(seq 1 30); do (exec 3<>/dev/tcp/127.0.0.1/3050) 2>/dev/null && break; sleep 1; done
 
 # Windows need a display.
 export DISPLAY=${DISPLAY:-:99}
