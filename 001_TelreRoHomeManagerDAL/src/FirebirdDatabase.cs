@@ -201,6 +201,23 @@ namespace TelreRo.HomeManager.DAL
                 // Pooled connections are cleared before and after the restore so no open handle
                 // blocks the restore or the file moves.
                 FbConnection.ClearAllPools();
+                // A server database is replaced in place, and a replace that fails leaves none, so
+                // the archive is first restored beside the server's database file and that copy dropped.
+                if (TelreRoDatabase.dbType != DatabaseType.FirebirdEmbedded)
+                {
+                    FbConnectionStringBuilder side = new FbConnectionStringBuilder(cs.ToString());
+                    using (FbConnection cn = new FbConnection(cs.ToString()))
+                    using (FbCommand nameCommand = new FbCommand("SELECT MON$DATABASE_NAME FROM MON$DATABASE", cn))
+                    {
+                        cn.Open();
+                        side.Database = nameCommand.ExecuteScalar().ToString().Trim() + "_Restored";
+                    }
+                    FbConnection.ClearAllPools();
+                    res.ConnectionString = side.ToString();
+                    res.Execute();
+                    FbConnection.DropDatabase(side.ToString());
+                    res.ConnectionString = cs.ToString();
+                }
 				res.Execute();
                 FbConnection.ClearAllPools();
 
@@ -254,13 +271,13 @@ namespace TelreRo.HomeManager.DAL
 
 			// Connects in embedded mode every time, whatever database type is configured.
 			FbConnection cn = new FbConnection("Database=" + DatabasePath + ";ServerType=1;User=SYSDBA;Password=masterkey");
-			cn.Open();
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = cn;
 
 			FbScript script = FbScript.LoadFromFile(dbScriptPath);
 			script.Parse();
 
+			cn.Open();
 			try
 			{
 				// Statements run one at a time in script order. A failing statement stops the
@@ -294,13 +311,13 @@ namespace TelreRo.HomeManager.DAL
 			}
 
 			FbConnection cn = new FbConnection("Database=" + DatabasePath + ";ServerType=1;User=SYSDBA;Password=masterkey");
-			cn.Open();
 			FbScript script = new FbScript(dbScript.ReadToEnd());
 			script.Parse();
 
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = cn;
 
+			cn.Open();
 			try
 			{
 				foreach (FbStatement cmdText in script.Results)

@@ -85,6 +85,8 @@ namespace TelreRo.HomeManager.DAL
                 connection.Open();
                 FbCommand cmd = new FbCommand();
                 cmd.Connection = connection;
+                // The scripts run in one transaction: a failing statement leaves none of them applied.
+                cmd.Transaction = connection.BeginTransaction();
 
                 // Keys are visited in config order, not by version, so DbUpdateScript entries must
                 // be listed in ascending order for upgrades to run correctly.
@@ -114,15 +116,17 @@ namespace TelreRo.HomeManager.DAL
                         }
                     }
                 }
+                cmd.Transaction.Commit();
                 // A command left to the finalizer frees its statement on another thread and
                 // stalls the embedded engine when the pools are cleared.
                 cmd.Dispose();
             }
             catch (Exception ex)
             {
-                // Errors are shown to the user and not rethrown, so the caller in UpdateSchema()
-                // never reaches its rollback message.
+                // Errors are shown to the user and rethrown; closing the connection rolls the
+                // transaction back, and the caller in UpdateSchema() reports that.
                 MessageBox.Show(ex.Message);
+                throw;
             }
             finally
             {

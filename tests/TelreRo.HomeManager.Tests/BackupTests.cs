@@ -63,6 +63,47 @@ namespace TelreRo.HomeManager.Tests
         }
 
         [Fact]
+        public void GbakRestoreAsksBeforeReplacingADatabaseThatDoesNotBackUp()
+        {
+            string path = TestDatabase.Create("damaged", false);
+            Describe("before backup");
+            string backup = BackupFile("damaged");
+            CommonDatabase.BackupViaGbak(backup, path);
+            File.WriteAllText(path, "damaged");
+            List<string> seen = new List<string>();
+            Ui.Answer(seen, DialogResult.No);
+            CommonDatabase.RestoreViaGbak(backup, path);
+            Assert.Contains("could not be backed up", seen[0]);
+            Assert.Equal("damaged", File.ReadAllText(path));
+
+            Ui.Answer(seen, DialogResult.Yes);
+            CommonDatabase.RestoreViaGbak(backup, path);
+            Assert.Equal("before backup", Description());
+
+            TestDatabase.CreateOnServer();
+            Describe("server");
+            Ui.Answer(seen, DialogResult.No);
+            CommonDatabase.RestoreViaGbak(backup, "localhost", "HomeManager", TestDatabase.Folder + "/MISSING/TEMP");
+            Assert.Contains("could not be backed up", seen[2]);
+            Assert.Equal("server", Description());
+        }
+
+        [Fact]
+        public void ServiceRestoreOfABadArchiveLeavesTheServerDatabase()
+        {
+            TestDatabase.CreateOnServer();
+            Describe("kept");
+            string bad = BackupFile("bad");
+            File.WriteAllText(bad, "not an archive");
+            List<string> seen = new List<string>();
+            Ui.Answer(seen, DialogResult.OK, DialogResult.OK);
+            Assert.False(new HomeManagerDatabase().Restore(bad));
+            Assert.False(new CommonDatabase().RestoreViaService(bad));
+            Assert.Contains("does not appear to be a valid archive", seen[1]);
+            Assert.Equal("kept", Description());
+        }
+
+        [Fact]
         public void ServiceBackupAndRestoreKeepTheFormerFile()
         {
             string path = TestDatabase.Create("service", false);

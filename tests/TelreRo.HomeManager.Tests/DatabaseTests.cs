@@ -55,6 +55,19 @@ namespace TelreRo.HomeManager.Tests
         }
 
         [Fact]
+        public void FailedUpgradeIsReportedAndRolledBack()
+        {
+            string path = TestDatabase.Create("failed", false);
+            TestDatabase.Scalar("CREATE PROCEDURE PD_EXPORTTEMPLATES AS BEGIN END");
+            List<string> seen = new List<string>();
+            Ui.Answer(seen, DialogResult.OK, DialogResult.OK);
+            new HomeManagerDatabase(path).UpdateSchema();
+            Assert.Contains("could not be upgraded", seen[1]);
+            Assert.Equal(1, new HomeManagerDatabase(path).SchemaVersion());
+            Assert.Equal(0, Convert.ToInt32(TestDatabase.Scalar("SELECT COUNT(*) FROM RDB$RELATIONS WHERE RDB$RELATION_NAME = 'EXPORTTEMPLATES'")));
+        }
+
+        [Fact]
         public void SchemaVersionAndUpgradeThroughTheServer()
         {
             TestDatabase.CreateOnServer();
@@ -91,6 +104,11 @@ namespace TelreRo.HomeManager.Tests
                 TelreRoDatabase.UpdateFromScript("DbUpdateScript2");
                 Assert.Equal(2, new HomeManagerDatabase(path).SchemaVersion());
                 Assert.True(counted > 0);
+
+                List<string> seen = new List<string>();
+                Ui.Answer(seen, DialogResult.OK);
+                Assert.Throws<FbException>(() => TelreRoDatabase.UpdateFromScript("DbUpdateScript2"));
+                Assert.Contains("EXPORTTEMPLATES", seen[0]);
             }
             finally
             {

@@ -348,7 +348,11 @@ namespace TelreRo.Common.DAL {
                     BackupStarted(null, null);
 
                 currentGbakProcess = "Backing up current database before restore operation.";
-                executeGbak("-b -v -t -user SYSDBA -password masterkey " + machineName + ":" + databaseName + " \"" + tempBackupFileName + "\"", false, true);
+                // Without this backup no copy of the current database is left once the final restore
+                // replaces it, so the user decides (a damaged database may not back up at all).
+                if (executeGbak("-b -v -t -user SYSDBA -password masterkey " + machineName + ":" + databaseName + " \"" + tempBackupFileName + "\"", false, true) == false
+                    && TelreRo.Common.Forms.MessageBoxYesNoQuestion.Show("The current database could not be backed up before the restore." + Environment.NewLine + lastGbakError + Environment.NewLine + "Do you want to replace it without a backup?", "Backup failed") == DialogResult.No)
+                    return;
 
                 if (CheckingBackupFile != null)
                     CheckingBackupFile(null, null);
@@ -395,7 +399,11 @@ namespace TelreRo.Common.DAL {
                     BackupStarted(null, null);
 
                 currentGbakProcess = "Backing up current database before restore operation.";
-                executeGbak("-t -user SYSDBA -password masterkey \"" + toFileName + "\" \"" + tempBackupFileName + "\"", false, true);
+                // Without this backup no copy of the current database is left once the final restore
+                // replaces it, so the user decides (a damaged database may not back up at all).
+                if (executeGbak("-t -user SYSDBA -password masterkey \"" + toFileName + "\" \"" + tempBackupFileName + "\"", false, true) == false
+                    && TelreRo.Common.Forms.MessageBoxYesNoQuestion.Show("The current database could not be backed up before the restore." + Environment.NewLine + lastGbakError + Environment.NewLine + "Do you want to replace it without a backup?", "Backup failed") == DialogResult.No)
+                    return;
 
                 if (CheckingBackupFile != null)
                     CheckingBackupFile(null, null);
@@ -434,7 +442,9 @@ namespace TelreRo.Common.DAL {
                 p.Start();
                 lastGbakError = p.StandardError.ReadToEnd();
                 p.WaitForExit();
-                if (p.ExitCode > 0)
+                int exitCode = p.ExitCode;
+                p.Dispose();
+                if (exitCode > 0)
                 {
                     string eventMessage = "The operation failed: " + currentGbakProcess + Environment.NewLine + lastGbakError;
                     if (raiseEvents == true && GbakFailed != null)
@@ -476,9 +486,18 @@ namespace TelreRo.Common.DAL {
                     throw new ApplicationException("gfix failed. Exit code: " + zProcess.ExitCode.ToString());
                 return true;
             }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // gfix did not start, so there is no exit code to report.
+                throw new ApplicationException("gfix failed: " + ex.Message, ex);
+            }
             catch
             {
                 throw new ApplicationException("gfix failed. Exit code: " + zProcess.ExitCode.ToString());
+            }
+            finally
+            {
+                zProcess.Dispose();
             }
         }
 
@@ -579,6 +598,23 @@ namespace TelreRo.Common.DAL {
             try
             {
                 FbConnection.ClearAllPools();
+                // A server database is replaced in place, and a replace that fails leaves none, so
+                // the archive is first restored beside the server's database file and that copy dropped.
+                if (TelreRoDatabase.dbType != DatabaseType.FirebirdEmbedded)
+                {
+                    FbConnectionStringBuilder sideCSB = new FbConnectionStringBuilder(databaseCSB.ToString());
+                    using (FbConnection connection = new FbConnection(databaseCSB.ToString()))
+                    using (FbCommand nameCommand = new FbCommand("SELECT MON$DATABASE_NAME FROM MON$DATABASE", connection))
+                    {
+                        connection.Open();
+                        sideCSB.Database = nameCommand.ExecuteScalar().ToString().Trim() + "_Restored";
+                    }
+                    FbConnection.ClearAllPools();
+                    restoreSvc.ConnectionString = sideCSB.ToString();
+                    restoreSvc.Execute();
+                    FbConnection.DropDatabase(sideCSB.ToString());
+                    restoreSvc.ConnectionString = databaseCSB.ToString();
+                }
                 restoreSvc.Execute();
                 FbConnection.ClearAllPools();
             }
@@ -631,11 +667,11 @@ namespace TelreRo.Common.DAL {
 
             FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             FbConnection conn = new FbConnection(TelreRoDatabase.ConnectionString);
-			conn.Open();
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = conn;
 			FbScript script = FbScript.LoadFromFile(dbScriptPath);
 			script.Parse();
+			conn.Open();
 			try 
 			{
 				ScriptCount = script.Results.Count;
@@ -663,11 +699,11 @@ namespace TelreRo.Common.DAL {
             
             FirebirdSql.Data.FirebirdClient.FbConnection.ClearAllPools();
             FbConnection conn = new FbConnection(TelreRoDatabase.ConnectionString);
-			conn.Open();
 			FbScript script = new FbScript(dbScript.ReadToEnd());
 			script.Parse();
 			FbCommand cmd = new FbCommand();
 			cmd.Connection = conn;
+			conn.Open();
 			try { 
 				ScriptCount = script.Results.Count;
 				foreach(FbStatement t in script.Results) 
@@ -679,6 +715,7 @@ namespace TelreRo.Common.DAL {
 			} 
 			catch(Exception ex) {
 				MessageBox.Show(ex.Message);
+				throw;
 			}
 			finally
 			{
