@@ -27,13 +27,14 @@ namespace TelreRo.Common
 			    // Generate a random number for the size of the salt.
 			    byte[] sizeByte = new byte[1];
 			    rng.GetBytes(sizeByte);
-			    int saltSize = minSaltSize + sizeByte[0] % (maxSaltSize - minSaltSize);
+			    int saltSize = minSaltSize + sizeByte[0] % (maxSaltSize - minSaltSize + 1);
 			        
 			    // Allocate a byte array, which will hold the salt.
 			    saltBytes = new byte[saltSize];
 			         
 			    // Fill the salt with cryptographically strong byte values.
 			    rng.GetNonZeroBytes(saltBytes);
+			    rng.Dispose();
 			}
 
 			// Convert plain text into a byte array.
@@ -81,6 +82,7 @@ namespace TelreRo.Common
 				}
 
 			byte[] hashBytes = hash.ComputeHash(plainTextWithSaltBytes);
+			hash.Dispose();
 			         
 			// Allocate array, which will hold hash and original salt bytes.
 			byte[] hashWithSaltBytes = new byte[hashBytes.Length + 

@@ -227,6 +227,7 @@ namespace TelreRo.HomeManager.Tests
             table.Rows.Add(2, 1, "Kitchen");
             table.Rows.Add(3, 0, "Garage");
 
+            ToolStripItem rename;
             using (Form form = new Form())
             {
                 KZTreeView tree = new KZTreeView();
@@ -263,15 +264,40 @@ namespace TelreRo.HomeManager.Tests
                     Assert.True(house.IsEditing);
                     house.EndEdit(true);
 
+                    Ui.Invoke(tree, "KZTreeView_MouseDown", tree, new MouseEventArgs(MouseButtons.Right, 1, garage.Bounds.X + 2, garage.Bounds.Y + 2, 0));
+                    Assert.Same(garage, tree.SelectedNode);
+                    tree.ContextMenuStrip.Show(tree, new Point(5, 5));
+                    items[2].PerformClick();
+                    tree.ContextMenuStrip.Close();
+                    Assert.True(garage.IsEditing);
+                    garage.EndEdit(true);
+
                     tree.DraggingNode = garage;
                     Point target = tree.PointToScreen(new Point(house.Bounds.X + 2, house.Bounds.Y + 2));
                     Ui.Invoke(tree, "KZTreeView_DragDrop", tree, new DragEventArgs(new DataObject(garage), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move));
                     Assert.Same(house, garage.Parent);
+
+                    TreeNode kitchen = house.Nodes["2"];
+                    tree.DraggingNode = house;
+                    target = tree.PointToScreen(new Point(kitchen.Bounds.X + 2, kitchen.Bounds.Y + 2));
+                    Ui.Invoke(tree, "KZTreeView_DragDrop", tree, new DragEventArgs(new DataObject(house), 0, target.X, target.Y, DragDropEffects.Move, DragDropEffects.Move));
+                    Assert.Same(tree.Nodes[0], house.Parent);
+                    Assert.Same(house, kitchen.Parent);
                     form.Close();
                 });
                 Ui.Show(form);
-                Assert.Equal(new string[] { "new", "edit", "delete", "delete", "dropped Garage on House" }, events.ToArray());
+                Assert.Equal(new string[] { "new", "edit", "delete", "delete", "dropped Garage on House", "dropped House on Kitchen" }, events.ToArray());
+                rename = tree.ContextMenuStrip.Items[2];
             }
+
+            // Once disposed, the tree no longer sets its menu on every idle pass.
+            rename.Enabled = true;
+            using (Form idle = new Form())
+            {
+                Ui.When(f => f == idle, f => f.Close());
+                Ui.Show(idle);
+            }
+            Assert.True(rename.Enabled);
         }
     }
 }

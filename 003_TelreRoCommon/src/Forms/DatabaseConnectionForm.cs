@@ -90,6 +90,14 @@ namespace TelreRo.Common.Forms
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
+                // With neither option checked, the same prompt as Test Connection keeps the dialog open.
+                if (!this.radioButtonRemoteDatabase.Checked && !this.radioButtonLocalDatabase.Checked)
+                {
+                    Cursor.Current = Cursors.Default;
+                    MessageBoxInformation.Show("Select a database option.", "Please select a database option to test.");
+                    this.DialogResult = DialogResult.None;
+                    return;
+                }
                 if (!checkConnection())
                 {
                     // The cursor is reset before the error dialog so it does not show the wait
@@ -162,8 +170,8 @@ namespace TelreRo.Common.Forms
         private void displayConnectionError()
         {
             // Shows the exception recorded by the most recent failed test.
-            DatabaseConnectionFailedForm form = new DatabaseConnectionFailedForm(ConnectionTester.LastException);
-            form.ShowDialog();
+            using (DatabaseConnectionFailedForm form = new DatabaseConnectionFailedForm(ConnectionTester.LastException))
+                form.ShowDialog();
         }
 
         #region Windows Form Designer generated code

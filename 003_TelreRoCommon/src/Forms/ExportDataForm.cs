@@ -329,6 +329,7 @@ namespace TelreRo.Common.Forms
 			{
 				this.kryptonTextBoxFileName.Text = dlg.FileName;
 			}
+			dlg.Dispose();
 
 		}
 		

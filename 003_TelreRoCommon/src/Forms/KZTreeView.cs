@@ -16,9 +16,9 @@ namespace TelreRo.Common.Forms
         TreeNode OldNode;
 
         /// <summary>
-        /// Starts true so BeforeLabelEdit cancels every label edit. Only F2 or a click on the
-        /// already selected node clears it, so a click that changes the selection never starts
-        /// editing.
+        /// Starts true so BeforeLabelEdit cancels every label edit. Only F2, Rename in the menu or a
+        /// click on the already selected node clears it, so a click that changes the selection
+        /// never starts editing.
         /// </summary>
         bool cancelEdit = true;
 
@@ -118,6 +118,11 @@ namespace TelreRo.Common.Forms
             // e.X and e.Y are screen coordinates; FindTreeNode converts them. The target lost its
             // DragOver highlight here.
             DroppedNode = FindTreeNode(this, e.X, e.Y);
+            if (OldNode != null)
+            {
+                OldNode.BackColor = OriginalNode.BackColor;
+                OldNode.ForeColor = OriginalNode.ForeColor;
+            }
             if (DroppedNode != null)
             {
                 DroppedNode.BackColor = OriginalNode.BackColor;
@@ -197,6 +202,7 @@ namespace TelreRo.Common.Forms
 
         void toolStripMenuItemRename_Click(object sender, EventArgs e)
         {
+            cancelEdit = false;
             this.SelectedNode.BeginEdit();
         }
 
@@ -279,10 +285,17 @@ namespace TelreRo.Common.Forms
 
         public void MoveNode(TreeNode nodeToMove, TreeNode newParentNode)
         {
-            // A node dropped on itself stays where it is.
+            // A node dropped on itself or on one of its own descendants stays where it is.
             if (nodeToMove == newParentNode)
             {
                 return;
+            }
+            for (TreeNode parent = newParentNode.Parent; parent != null; parent = parent.Parent)
+            {
+                if (parent == nodeToMove)
+                {
+                    return;
+                }
             }
             nodeToMove.Remove();
             newParentNode.Nodes.Add(nodeToMove);
@@ -340,6 +353,8 @@ namespace TelreRo.Common.Forms
             {
                 components.Dispose();
             }
+            // The static Idle event would otherwise keep this control alive and its handler running.
+            Application.Idle -= new EventHandler(Application_Idle);
             base.Dispose(disposing);
         }
         private void InitializeComponent()
