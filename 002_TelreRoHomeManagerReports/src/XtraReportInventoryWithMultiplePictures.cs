@@ -629,6 +629,7 @@ namespace TelreRo.HomeManager.Reports {
             ReportFooter.KeepTogether = true;
             ReportFooter.Name = "ReportFooter";
             ReportFooter.BeforePrint += ReportFooter_BeforePrint;
+            BeforePrint += XtraReportInventoryWithMultiplePictures_BeforePrint;
             xrLabel20.Font = new System.Drawing.Font("Tahoma", 9.75f, System.Drawing.FontStyle.Bold);
             xrLabel20.Location = new System.Drawing.Point(767, 7);
             xrLabel20.Name = "xrLabel20";
@@ -701,6 +702,15 @@ namespace TelreRo.HomeManager.Reports {
                 replacementTotal += Convert.ToDecimal(GetCurrentColumnValue("ReplacementValue"));
             if (GetCurrentColumnValue("PurchasePrice") != DBNull.Value)
                 purchaseTotal += Convert.ToDecimal(GetCurrentColumnValue("PurchasePrice"));
+        }
+
+        /// <summary>
+        /// Each creation of the document, a preview and a later print among them, sums anew.
+        /// </summary>
+        private void XtraReportInventoryWithMultiplePictures_BeforePrint(object sender, System.Drawing.Printing.PrintEventArgs e) {
+            currentTotal = 0;
+            purchaseTotal = 0;
+            replacementTotal = 0;
         }
 
         /// <summary>

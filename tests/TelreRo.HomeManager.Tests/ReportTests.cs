@@ -42,6 +42,8 @@ namespace TelreRo.HomeManager.Tests
                 report.DataSource = data;
                 report.DataMember = "Inventory";
                 report.ExportToText(output);
+                // A second creation of the document, as when printing after a preview.
+                report.ExportToText(output + "2");
             }
             string text = File.ReadAllText(output);
 
@@ -55,6 +57,7 @@ namespace TelreRo.HomeManager.Tests
             Assert.Contains("Purchase: " + string.Format("{0:C}", 100.5m), text);
             Assert.Contains("[Image: tv2.jpg]", text);
             Assert.Contains(string.Format("{0:C} {1:C} {2:C}", 150.5m, 80m, 190m), text);
+            Assert.Contains(string.Format("{0:C} {1:C} {2:C}", 150.5m, 80m, 190m), File.ReadAllText(output + "2"));
         }
     }
 }
