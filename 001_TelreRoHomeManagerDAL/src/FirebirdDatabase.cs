@@ -201,23 +201,8 @@ namespace TelreRo.HomeManager.DAL
                 // Pooled connections are cleared before and after the restore so no open handle
                 // blocks the restore or the file moves.
                 FbConnection.ClearAllPools();
-                // A server database is replaced in place, and a replace that fails leaves none, so
-                // the archive is first restored beside the server's database file and that copy dropped.
                 if (TelreRoDatabase.dbType != DatabaseType.FirebirdEmbedded)
-                {
-                    FbConnectionStringBuilder side = new FbConnectionStringBuilder(cs.ToString());
-                    using (FbConnection cn = new FbConnection(cs.ToString()))
-                    using (FbCommand nameCommand = new FbCommand("SELECT MON$DATABASE_NAME FROM MON$DATABASE", cn))
-                    {
-                        cn.Open();
-                        side.Database = nameCommand.ExecuteScalar().ToString().Trim() + "_Restored";
-                    }
-                    FbConnection.ClearAllPools();
-                    res.ConnectionString = side.ToString();
-                    res.Execute();
-                    FbConnection.DropDatabase(side.ToString());
-                    res.ConnectionString = cs.ToString();
-                }
+                    TelreRo.Common.DAL.FirebirdDatabase.TestRestoreBesideServerDatabase(res);
 				res.Execute();
                 FbConnection.ClearAllPools();
 

@@ -348,10 +348,7 @@ namespace TelreRo.Common.DAL {
                     BackupStarted(null, null);
 
                 currentGbakProcess = "Backing up current database before restore operation.";
-                // Without this backup no copy of the current database is left once the final restore
-                // replaces it, so the user decides (a damaged database may not back up at all).
-                if (executeGbak("-b -v -t -user SYSDBA -password masterkey " + machineName + ":" + databaseName + " \"" + tempBackupFileName + "\"", false, true) == false
-                    && TelreRo.Common.Forms.MessageBoxYesNoQuestion.Show("The current database could not be backed up before the restore." + Environment.NewLine + lastGbakError + Environment.NewLine + "Do you want to replace it without a backup?", "Backup failed") == DialogResult.No)
+                if (executeGbak("-b -v -t -user SYSDBA -password masterkey " + machineName + ":" + databaseName + " \"" + tempBackupFileName + "\"", false, true) == false && !confirmRestoreWithoutBackup())
                     return;
 
                 if (CheckingBackupFile != null)
@@ -399,10 +396,7 @@ namespace TelreRo.Common.DAL {
                     BackupStarted(null, null);
 
                 currentGbakProcess = "Backing up current database before restore operation.";
-                // Without this backup no copy of the current database is left once the final restore
-                // replaces it, so the user decides (a damaged database may not back up at all).
-                if (executeGbak("-t -user SYSDBA -password masterkey \"" + toFileName + "\" \"" + tempBackupFileName + "\"", false, true) == false
-                    && TelreRo.Common.Forms.MessageBoxYesNoQuestion.Show("The current database could not be backed up before the restore." + Environment.NewLine + lastGbakError + Environment.NewLine + "Do you want to replace it without a backup?", "Backup failed") == DialogResult.No)
+                if (executeGbak("-t -user SYSDBA -password masterkey \"" + toFileName + "\" \"" + tempBackupFileName + "\"", false, true) == false && !confirmRestoreWithoutBackup())
                     return;
 
                 if (CheckingBackupFile != null)
@@ -425,6 +419,15 @@ namespace TelreRo.Common.DAL {
             {
                 currentGbakProcess = String.Empty;
             }
+        }
+
+        /// <summary>
+        /// Without the safety backup no copy of the current database is left once the final restore
+        /// replaces it, so the user decides (a damaged database may not back up at all).
+        /// </summary>
+        private static bool confirmRestoreWithoutBackup()
+        {
+            return TelreRo.Common.Forms.MessageBoxYesNoQuestion.Show("The current database could not be backed up before the restore." + Environment.NewLine + lastGbakError + Environment.NewLine + "Do you want to replace it without a backup?", "Backup failed") == DialogResult.Yes;
         }
 
         private static bool executeGbak(string arguments, bool raiseEvents, bool clearAllPools)
@@ -598,23 +601,8 @@ namespace TelreRo.Common.DAL {
             try
             {
                 FbConnection.ClearAllPools();
-                // A server database is replaced in place, and a replace that fails leaves none, so
-                // the archive is first restored beside the server's database file and that copy dropped.
                 if (TelreRoDatabase.dbType != DatabaseType.FirebirdEmbedded)
-                {
-                    FbConnectionStringBuilder sideCSB = new FbConnectionStringBuilder(databaseCSB.ToString());
-                    using (FbConnection connection = new FbConnection(databaseCSB.ToString()))
-                    using (FbCommand nameCommand = new FbCommand("SELECT MON$DATABASE_NAME FROM MON$DATABASE", connection))
-                    {
-                        connection.Open();
-                        sideCSB.Database = nameCommand.ExecuteScalar().ToString().Trim() + "_Restored";
-                    }
-                    FbConnection.ClearAllPools();
-                    restoreSvc.ConnectionString = sideCSB.ToString();
-                    restoreSvc.Execute();
-                    FbConnection.DropDatabase(sideCSB.ToString());
-                    restoreSvc.ConnectionString = databaseCSB.ToString();
-                }
+                    TestRestoreBesideServerDatabase(restoreSvc);
                 restoreSvc.Execute();
                 FbConnection.ClearAllPools();
             }
@@ -647,6 +635,28 @@ namespace TelreRo.Common.DAL {
                 TelreRoDatabase.DatabasePath = databasePath;
             }
             return true;
+        }
+
+        /// <summary>
+        /// A server database is replaced in place, and a replace that fails leaves none, so the
+        /// archive is first restored beside the server's database file and that copy dropped: a bad
+        /// archive throws here, before anything is replaced.
+        /// </summary>
+        public static void TestRestoreBesideServerDatabase(FbRestore restore)
+        {
+            string connectionString = restore.ConnectionString;
+            FbConnectionStringBuilder sideCSB = new FbConnectionStringBuilder(connectionString);
+            using (FbConnection connection = new FbConnection(connectionString))
+            using (FbCommand nameCommand = new FbCommand("SELECT MON$DATABASE_NAME FROM MON$DATABASE", connection))
+            {
+                connection.Open();
+                sideCSB.Database = nameCommand.ExecuteScalar().ToString().Trim() + "_Restored";
+            }
+            FbConnection.ClearAllPools();
+            restore.ConnectionString = sideCSB.ToString();
+            restore.Execute();
+            FbConnection.DropDatabase(sideCSB.ToString());
+            restore.ConnectionString = connectionString;
         }
 
         private void ServiceOutput(object sender, ServiceOutputEventArgs e)
