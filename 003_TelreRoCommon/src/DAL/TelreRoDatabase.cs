@@ -158,8 +158,7 @@ namespace TelreRo.Common.DAL {
 
             Assembly asm = System.Reflection.Assembly.Load(assemblyName);
 
-            TextReader tr = new StreamReader(asm.GetManifestResourceStream(resourceName), System.Text.Encoding.Default);
-            return tr;
+            return new StreamReader(asm.GetManifestResourceStream(resourceName), System.Text.Encoding.Default);
         }
 
         private static string GetContentsFromEmbeddedResource(string resourceName)
@@ -475,18 +474,18 @@ namespace TelreRo.Common.DAL {
 
         private static bool executeGfix(string arguments)
         {
-            Process zProcess = new Process();
+            Process process = new Process();
 
             try
             {
-                zProcess.StartInfo.UseShellExecute = false;
-                zProcess.StartInfo.Arguments = arguments;
-                zProcess.StartInfo.FileName = Application.StartupPath + @"\gfix.exe";
-                zProcess.StartInfo.CreateNoWindow = true;
-                zProcess.Start();
-                zProcess.WaitForExit();
-                if (zProcess.ExitCode > 0)
-                    throw new ApplicationException("gfix failed. Exit code: " + zProcess.ExitCode.ToString());
+                process.StartInfo.UseShellExecute = false;
+                process.StartInfo.Arguments = arguments;
+                process.StartInfo.FileName = Application.StartupPath + @"\gfix.exe";
+                process.StartInfo.CreateNoWindow = true;
+                process.Start();
+                process.WaitForExit();
+                if (process.ExitCode > 0)
+                    throw new ApplicationException("gfix failed. Exit code: " + process.ExitCode.ToString());
                 return true;
             }
             catch (System.ComponentModel.Win32Exception ex)
@@ -496,11 +495,11 @@ namespace TelreRo.Common.DAL {
             }
             catch
             {
-                throw new ApplicationException("gfix failed. Exit code: " + zProcess.ExitCode.ToString());
+                throw new ApplicationException("gfix failed. Exit code: " + process.ExitCode.ToString());
             }
             finally
             {
-                zProcess.Dispose();
+                process.Dispose();
             }
         }
 
@@ -508,10 +507,7 @@ namespace TelreRo.Common.DAL {
         {
             if (TelreRoDatabase.dbType == DatabaseType.FirebirdServer)
             {
-                string serverName = TelreRoDatabase.DatabaseName;
-                string databaseP = TelreRoDatabase.DatabasePath;
-
-                return executeGfix("-shut -force 0 -user SYSDBA -password masterkey " + databaseP + ":" + serverName);
+                return executeGfix("-shut -force 0 -user SYSDBA -password masterkey " + TelreRoDatabase.DatabasePath + ":" + TelreRoDatabase.DatabaseName);
             }
             else
                 return true;
@@ -521,10 +517,7 @@ namespace TelreRo.Common.DAL {
         {
             if (TelreRoDatabase.dbType == DatabaseType.FirebirdServer)
             {
-                string serverName = TelreRoDatabase.DatabaseName;
-                string databaseP = TelreRoDatabase.DatabasePath;
-
-                return executeGfix("-online -user SYSDBA -password masterkey " + databaseP + ":" + serverName);
+                return executeGfix("-online -user SYSDBA -password masterkey " + TelreRoDatabase.DatabasePath + ":" + TelreRoDatabase.DatabaseName);
             }
             else
                 return true;
@@ -590,7 +583,6 @@ namespace TelreRo.Common.DAL {
             databaseCSB.UserID = "SYSDBA";
             databaseCSB.Password = "masterkey";
 
-            FbCommand cmd = new FbCommand();
             FbRestore restoreSvc = new FbRestore();
             restoreSvc.ConnectionString = databaseCSB.ToString();
             restoreSvc.BackupFiles.Add(new FbBackupFile(fromFileName, 2048));
@@ -685,9 +677,9 @@ namespace TelreRo.Common.DAL {
 			try 
 			{
 				ScriptCount = script.Results.Count;
-				foreach(FbStatement t in script.Results) 
+				foreach(FbStatement statement in script.Results) 
 				{ 
-					cmd.CommandText = t.Text;
+					cmd.CommandText = statement.Text;
 					cmd.ExecuteNonQuery();
 					ScriptCount--;
 				} 
@@ -716,9 +708,9 @@ namespace TelreRo.Common.DAL {
 			conn.Open();
 			try { 
 				ScriptCount = script.Results.Count;
-				foreach(FbStatement t in script.Results) 
+				foreach(FbStatement statement in script.Results) 
 				{ 
-					cmd.CommandText = t.Text;
+					cmd.CommandText = statement.Text;
 					cmd.ExecuteNonQuery();
 					ScriptCount--;
 				} 
