@@ -56,8 +56,7 @@ namespace TelreRo.HomeManager.DAL
 			}
 
             FbConnectionStringBuilder cs = new FbConnectionStringBuilder();
-            // ServerType 1 selects the embedded server, so the path is a local file, not a server
-            // alias.
+            // The embedded server type makes the path a local file, not a server alias.
             cs.ServerType = FbServerType.Embedded;
             cs.Database = DatabasePath;
             cs.UserID = "SYSDBA";
@@ -186,8 +185,6 @@ namespace TelreRo.HomeManager.DAL
             cs.UserID = "SYSDBA";
             cs.Password = "masterkey";
 
-            FbCommand dropTempSchema = new FbCommand();
-
             FbRestore res = new FbRestore();
             res.ConnectionString = cs.ToString();
             res.BackupFiles.Add(new FbBackupFile(fromFileName, 2048));
@@ -267,9 +264,9 @@ namespace TelreRo.HomeManager.DAL
 			{
 				// Statements run one at a time in script order. A failing statement stops the
 				// rest, and earlier ones stay applied.
-				foreach (FbStatement cmdText in script.Results)
+				foreach (FbStatement statement in script.Results)
 				{
-					cmd.CommandText = cmdText.Text;
+					cmd.CommandText = statement.Text;
 					cmd.ExecuteNonQuery();
 				}
 			}
@@ -305,9 +302,9 @@ namespace TelreRo.HomeManager.DAL
 			cn.Open();
 			try
 			{
-				foreach (FbStatement cmdText in script.Results)
+				foreach (FbStatement statement in script.Results)
 				{
-					cmd.CommandText = cmdText.Text;
+					cmd.CommandText = statement.Text;
 					cmd.ExecuteNonQuery();
 				}
 			}

@@ -43,12 +43,12 @@ namespace TelreRo.HomeManager.DAL
         }
 
         /// <summary>
-        /// The argument is stored as the database path, not read as a script path. The script
-        /// always comes from the DbCreateScript resource.
+        /// Unlike the base method, the argument is the database path. The script always comes from
+        /// the DbCreateScript resource.
         /// </summary>
-        public override void Create(string dbScriptPath)
+        public override void Create(string dbPath)
         {
-            DatabasePath = dbScriptPath;
+            DatabasePath = dbPath;
             using (TextReader tr = GetContentsAsStreamReaderFromEmbeddedResource(
                 ConfigurationManager.AppSettings["DbCreateScript"]))
             {
@@ -62,25 +62,25 @@ namespace TelreRo.HomeManager.DAL
             {
                 // ServerType is 0 for a remote server, where the stored path holds the host name,
                 // and 1 for embedded, where it holds the file path.
-                int dbType = 1;
+                int serverType = 1;
                 string server = string.Empty;
                 string dbPath = string.Empty;
 
                 switch (TelreRoDatabase.dbType)
                 {
                     case DatabaseType.FirebirdServer:
-                        dbType = 0;
+                        serverType = 0;
                         dbPath = "HomeManager";
                         server = TelreRoDatabase.DatabasePath;
                         break;
                     case DatabaseType.FirebirdEmbedded:
-                        dbType = 1;
+                        serverType = 1;
                         dbPath = TelreRoDatabase.DatabasePath;
                         server = "localhost";
                         break;
                 }
 
-                this.connection = new FbConnection("Server=" + server + ";Database=" + dbPath + ";ServerType=" + dbType + ";User=SYSDBA;Password=masterkey");
+                this.connection = new FbConnection("Server=" + server + ";Database=" + dbPath + ";ServerType=" + serverType + ";User=SYSDBA;Password=masterkey");
 
                 connection.Open();
                 FbCommand cmd = new FbCommand();
@@ -107,9 +107,9 @@ namespace TelreRo.HomeManager.DAL
                                 FbScript script = new FbScript(tr.ReadToEnd());
                                 script.Parse();
 
-                                foreach (FbStatement cmdText in script.Results)
+                                foreach (FbStatement statement in script.Results)
                                 {
-                                    cmd.CommandText = cmdText.Text;
+                                    cmd.CommandText = statement.Text;
                                     cmd.ExecuteNonQuery();
                                 }
                             }
@@ -161,7 +161,7 @@ namespace TelreRo.HomeManager.DAL
                 {
                     try
                     {
-                        UpdateSchema((float)databaseVersion, (float)appVersion);
+                        UpdateSchema(databaseVersion, appVersion);
                     }
                     catch (Exception)
                     {
@@ -209,15 +209,11 @@ namespace TelreRo.HomeManager.DAL
         public static TextReader GetContentsAsStreamReaderFromEmbeddedResource(string resourceName)
         {
 
-            TextReader sReader;
-
             //Load the schema from the embedded resource file
             Assembly myAssembly = Assembly.GetExecutingAssembly();
             // Resources are read from this assembly using the system's default ANSI code page. The
             // caller owns the reader and must dispose it.
-            sReader = new StreamReader(myAssembly.GetManifestResourceStream(resourceName), Encoding.Default );
-
-            return sReader;
+            return new StreamReader(myAssembly.GetManifestResourceStream(resourceName), Encoding.Default );
 
         }
 
@@ -228,8 +224,6 @@ namespace TelreRo.HomeManager.DAL
 		/// <returns>The version number (Database.SchemaVersion)</returns>
 		public int SchemaVersion()
         {
-			int result = 0;
-			
 			// Returns the highest recorded version, so the table can hold one row per applied
 			// upgrade.
 			string sql = "SELECT MAX(SCHEMAVERSION) FROM SCHEMAVERSION";
@@ -250,8 +244,7 @@ namespace TelreRo.HomeManager.DAL
 							"3", "SYSDBA", "masterkey", "1", DBProviderType.Firebird);
 						break ;
 				}
-				result = Convert.ToInt32(db.ExecuteScalar(CommandType.Text, sql));
-				return result;
+				return Convert.ToInt32(db.ExecuteScalar(CommandType.Text, sql));
 			}
 			finally
 			{
@@ -276,7 +269,6 @@ namespace TelreRo.HomeManager.DAL
 				Process cmd = Process.Start(cmdsi);
 
 				cmd.WaitForExit();
-				int exitCode = cmd.ExitCode;
 				cmd.Close();
 			}
 			catch

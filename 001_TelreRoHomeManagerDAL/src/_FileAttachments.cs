@@ -356,9 +356,7 @@ namespace TelreRo.HomeManager.DAL
 			param = cmd.Parameters.Add(_FileAttachments.Parameters.IsPicture);
 			param.SourceColumn = "IsPicture";
 			param.SourceVersion = DataRowVersion.Current;
-			IDbCommand cmdTable;
-			cmdTable = cmd;
-			return cmdTable;
+			return cmd;
 		}
 		#endregion
 	
