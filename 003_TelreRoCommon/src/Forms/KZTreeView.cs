@@ -224,14 +224,14 @@ namespace TelreRo.Common.Forms
             {
                 foreach (DataRow row in rows)
                 {
-                    TreeNode tmp = new TreeNode(row[childName].ToString().Trim());
-                    tmp.Name = row[childKey].ToString();
-                    tmp.Tag = row[childKey].ToString();
-                    node.Nodes.Add(tmp);
+                    TreeNode childNode = new TreeNode(row[childName].ToString().Trim());
+                    childNode.Name = row[childKey].ToString();
+                    childNode.Tag = row[childKey].ToString();
+                    node.Nodes.Add(childNode);
 
                     // Each child key must parse as an int, or int.Parse throws.
-                    int idAux = int.Parse(row[childKey].ToString());
-                    FillRecursiveTreeView(dt, tmp, idAux, parentKey, childKey, childName);
+                    int childId = int.Parse(row[childKey].ToString());
+                    FillRecursiveTreeView(dt, childNode, childId, parentKey, childKey, childName);
                 }
             }
             Sort();

@@ -38,10 +38,10 @@ namespace TelreRo.Common.Forms.Controls
             switch (AllowKeysType)
             {
                 case EnforcedDataType.Number:
-            		// Character 8 is backspace, so it stays usable in Number mode. char.IsNumber
-            		// accepts any Unicode numeric character, and the Int32.TryParse in
-            		// validateKeyType rejects the ones it cannot read.
-            		if ((e.KeyChar != 8 && (!char.IsNumber(e.KeyChar))))                        
+            		// Backspace stays usable in Number mode. char.IsNumber accepts any Unicode
+            		// numeric character, and the Int32.TryParse in validateKeyType rejects the ones
+            		// it cannot read.
+            		if ((e.KeyChar != (char)Keys.Back && (!char.IsNumber(e.KeyChar))))                        
                     { 
                         e.Handled = true;
                     }
@@ -60,7 +60,7 @@ namespace TelreRo.Common.Forms.Controls
                     }
 
                     // Now check to validate all the other characters
-                    if (e.KeyChar != 8 && e.KeyChar != '.' && e.KeyChar != ',' && (!char.IsNumber(e.KeyChar)))
+                    if (e.KeyChar != (char)Keys.Back && e.KeyChar != '.' && e.KeyChar != ',' && (!char.IsNumber(e.KeyChar)))
                     { 
                         e.Handled = true; // only allow certain keys
                     }
