@@ -1,4 +1,4 @@
-// Example caller of the TelreRo libraries: one verb a job, doing only the caller's part.
+// Example caller of the TelreRo libraries: one verb for each feature, doing only the caller's part.
 //   HomeManagerExample <verb> [arguments] [setting=value ...]
 // Verbs: startup, license, connect, export, restore [backup], controls, create [path],
 //        backup <file> [restore], attachments <file>, report <data.xml> <output.txt>
